@@ -1,0 +1,5 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DeveloperConsole : MonoBehaviour {
+}

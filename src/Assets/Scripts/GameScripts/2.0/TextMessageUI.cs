@@ -1,0 +1,6 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TextMessageUI : MonoBehaviour {
+    public Text text;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PlayerSpawnPoint : MonoBehaviour {
+	
+	void OnEnable () {
+	}
+
+	void OnDisable () { 
+
+	}
+}
