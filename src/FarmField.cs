@@ -77,6 +77,8 @@ public class FarmField : MonoBehaviour {
     // Use this for initialization
     void Start () {
         gameTerrain = VR_GameSystem.Inst.GC.terrain.terrain;
+        colliders = GetComponents<BoxCollider>();
+        InvokeRepeating("UpdateInvoke", farmSettings.timeDelta, farmSettings.timeDelta);
 
     }
 
@@ -380,7 +382,7 @@ public class FarmField : MonoBehaviour {
     {
         float fulfillValue = farmSettings.fulfillRatio * 3;
         float allFulfill = water + fertilization + bugs;
-        float quality = allFulfill / fulfillValue;
+        quality = allFulfill / fulfillValue;
         quality = Mathf.Clamp(quality, 0.0f, 1.0f);
 
         farmNode.fertilization -= farmSettings.fertilizerUseRatio * farmSettings.timeDelta * this.quality;

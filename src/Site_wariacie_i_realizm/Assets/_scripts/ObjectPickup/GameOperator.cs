@@ -27,7 +27,8 @@ public class GameOperator : MonoBehaviour {
 	}
 
 	public static void PlayerLoadItem (DynamicObject item, ObjectCarrier carrier) {
-
+		if (carrier != null && CanPlayerLoadItem (item))
+			carrier.Load (item.ofp);
 	}
 
 	public static bool SafePlayerLoadItem (DynamicObject itemPrefab) {

@@ -27,4 +27,10 @@ public class MissionObjectiveProxy : MonoBehaviour
 	{
 		content.SetActive(value);
 	}
+
+	public void OnTriggerEnter(Collider col)
+	{
+		if (col.attachedRigidbody != null && col.attachedRigidbody.CompareTag(GameObjectTags.Player))
+			objective.Fulfilled = true;
+	}
 }

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// A tool that uses goods (eg. fertilizer) loaded into it from the shed.
+/// </summary>
+public class VehicleGoodsUser : MonoBehaviour {
+
+    public DynamicObject.DynamicObjectType[] supportedTypes;
+    public int amount;                    //Units of goods it holds
+
+    public bool DoesSupport(DynamicObject.DynamicObjectType type) {
+        return System.Array.IndexOf(supportedTypes, type) >= 0;
+    }
+
+    /// <summary>
+    /// Loads one unit of the type.
+    /// </summary>
+    public void Load(DynamicObject.DynamicObjectType type) {
+        if (DoesSupport(type)) {
+            amount++;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+using UnityEngine.Events;
+
+namespace VR.Events
+{
+    [Serializable]
+    public class AttachmentEvent : UnityEvent<AttachmentEventInfo> { }
+}

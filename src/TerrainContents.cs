@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The terrain of a level.
+/// </summary>
+public class TerrainContents : MonoBehaviour {
+
+    public GameTerrain terrain;
+}

@@ -1,0 +1,8 @@
+// Stand-in for the community script PlayerPrefsX: booleans stored as ints in PlayerPrefs.
+using UnityEngine;
+
+public static class PlayerPrefsX
+{
+    public static bool GetBool(string key, bool defaultValue = false) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1; }
+    public static void SetBool(string key, bool value) { PlayerPrefs.SetInt(key, value ? 1 : 0); }
+}
