@@ -124,9 +124,9 @@ public class MissionObjective
 
 			if (fulfilled)
             {
-				OnObjectiveFulfilled.SafeInvoke(this);
                 gameSystem = GameObject.Find("GameSystem");
                 gameSystem.GetComponent<PlayerStats>().Cash += 1000; //for now all objectives are 1000 cash
+				OnObjectiveFulfilled.SafeInvoke(this);
                 
                 
                 StopObjective();
