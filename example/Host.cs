@@ -37,10 +37,9 @@ public static class Host
                 return "waited " + path + " s";
             case "drive":
                 return Drive(Number(words[1]), Number(words[2]));
-            case "show":
-                return Show(target ?? GameObject.Find("GUI"));
         }
-        if (target == null) return "nothing active at " + path;
+        if (target == null && (path != null || words[0] != "show")) return "nothing active at " + path;
+        if (words[0] == "show") return Show(target ?? GameObject.Find("GUI"));
         string done;
         switch (words[0])
         {
@@ -99,7 +98,7 @@ public static class Host
             if (c is Slider) sb.AppendLine(path + ": slider " + ((Slider)c).value.ToString("0.00", CultureInfo.InvariantCulture));
             if (c is Button) sb.AppendLine(path + ": button" + (((Button)c).interactable ? "" : " (not interactable)"));
         }
-        return sb.ToString().TrimEnd();
+        return sb.Length == 0 ? "nothing shown under " + Path(root.transform) : sb.ToString().TrimEnd();
     }
 
     public static string Path(Transform t)
