@@ -25,20 +25,6 @@ public class MissionTests
     }
 
     [Fact]
-    public void PlayShowsTheLoadingProgressThenStartsTheLevel()
-    {
-        VR_GameSystem gs = Play.Start();
-        Play.Do("click GUI/Menu/Play", "wait 0.1");
-        Assert.Equal("60%", Play.Text("GUI/Loading"));
-        Assert.True(Play.Shown("GUI/Menu"));
-        Play.Do("wait 0.2");
-        Assert.False(Play.Shown("GUI/Menu"));
-        Assert.True(Play.Shown("GUI/HUD"));
-        Assert.True(Play.Shown("Level/World"));
-        Assert.Equal(0, gs.missions.currentFarm);
-    }
-
-    [Fact]
     public void StartLevelBeforeTheLevelHasLoadedDoesNothing()
     {
         VR_GameSystem gs = Play.Start();

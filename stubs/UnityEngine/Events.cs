@@ -31,17 +31,22 @@ namespace UnityEngine.Events
             return e;
         }
 
+        /// <summary>Persistent calls, then runtime listeners; an exception is logged, as Unity logs it, and ends the invoke.</summary>
         protected void InvokeAll(object[] dynamicArgs)
         {
-            foreach (PersistentCall p in persistentCalls.ToList())
+            try
             {
-                if (!p.target) continue;
-                object[] args = p.argument != null ? new[] { p.argument } : dynamicArgs;
-                MethodInfo m = p.target.GetType().GetMethods().FirstOrDefault(x => x.Name == p.method && x.GetParameters().Length == args.Length)
-                    ?? p.target.GetType().GetMethods().First(x => x.Name == p.method && x.GetParameters().Length == 0);
-                m.Invoke(p.target, m.GetParameters().Length == 0 ? null : args);
+                foreach (PersistentCall p in persistentCalls.ToList())
+                {
+                    if (!p.target) continue;
+                    object[] args = p.argument != null ? new[] { p.argument } : dynamicArgs;
+                    MethodInfo m = p.target.GetType().GetMethods().FirstOrDefault(x => x.Name == p.method && x.GetParameters().Length == args.Length)
+                        ?? p.target.GetType().GetMethods().First(x => x.Name == p.method && x.GetParameters().Length == 0);
+                    m.Invoke(p.target, m.GetParameters().Length == 0 ? null : args);
+                }
+                foreach (Delegate d in listeners.ToList()) d.DynamicInvoke(dynamicArgs);
             }
-            foreach (Delegate d in listeners.ToList()) d.DynamicInvoke(dynamicArgs);
+            catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
         }
     }
 

@@ -63,9 +63,8 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForEndOfFrame { }
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -75,7 +74,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public void Play() { }
         public void PlayOneShot(AudioClip clip) { }
     }
