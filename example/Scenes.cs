@@ -433,8 +433,6 @@ public static class Scenes
         return go;
     }
 
-    static GameObject Node(string name, GameObject parent, float x, float z) { return Node(name, parent.transform, x, z); }
-
     static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
 
     static void Set(object target, string field, object value) { Engine.SetField(target, field, value); }
