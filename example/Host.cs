@@ -33,11 +33,14 @@ public static class Host
         switch (words[0])
         {
             case "wait":
+                if (!Numbers(words, 1)) return "wait takes SECONDS";
                 Wait(Number(path));
                 return "waited " + path + " s";
             case "drive":
+                if (!Numbers(words, 2)) return "drive takes X Z";
                 return Drive(Number(words[1]), Number(words[2]));
         }
+        if (!new[] { "show", "click", "tap", "enter", "leave" }.Contains(words[0])) return "unknown command: " + words[0];
         if (target == null && (path != null || words[0] != "show")) return "nothing active at " + path;
         if (words[0] == "show") return Show(target ?? GameObject.Find("GUI"));
         string done;
@@ -56,8 +59,8 @@ public static class Host
                 break;
             case "enter":
             case "leave":
-                GameObject who = words.Length > 2 ? GameObject.Find(words[2]) : VR_GameSystem.Inst.Player.gameObject;
-                if (who == null) return "nothing active at " + words[2];
+                GameObject who = words.Length > 2 ? GameObject.Find(words[2]) : VR_GameSystem.Inst.Player?.gameObject;
+                if (who == null) return words.Length > 2 ? "nothing active at " + words[2] : "no vehicle yet";
                 target.SendMessage(words[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", who.GetComponent<Collider>());
                 done = who.name + (words[0] == "enter" ? " entered " : " left ") + path;
                 break;
@@ -70,10 +73,18 @@ public static class Host
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+    /// <summary>Whether the command's next n words are numbers.</summary>
+    static bool Numbers(string[] words, int n)
+    {
+        float x;
+        return words.Length > n && words.Skip(1).Take(n).All(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out x));
+    }
+
     /// <summary>Drives the player's vehicle, and what it tows, to X,Z at DriveSpeed.</summary>
     static string Drive(float x, float z)
     {
         Vehicle player = VR_GameSystem.Inst.Player;
+        if (player == null) return "no vehicle yet";
         Attachment towed = player.attachmentSlot.Attached;
         Vector3 goal = new Vector3(x, player.transform.position.y, z);
         while ((goal - player.transform.position).magnitude > 0.001f)

@@ -89,7 +89,7 @@ public static class Scenes
         GameObject hud = Node("HUD", guiObject.transform, active: false);
         Transform h = hud.transform;
         loader.OnLevelStart = Event(new UnityEvent(), hud, "SetActive", true);
-        loader.OnLevelEnd = Event(Event(new UnityEvent(), hud, "SetActive", false), menu, "SetActive", true);
+        loader.OnLevelEnd = Event(Event(Event(new UnityEvent(), hud, "SetActive", false), menu, "SetActive", true), stats, "SaveStats");
 
         GameObject cash = Node("Cash", h, rect: true);
         Add<SimpleCashTextUpdater>(cash).cashText = Add<Text>(cash);

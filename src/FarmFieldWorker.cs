@@ -31,7 +31,8 @@ public class FarmFieldWorker : MonoBehaviour {
             SendMessage("OnHaverst", farmField.Haverst());
         if (water)
             farmField.ApplyWater();
-        if (fertilize)
+        VehicleGoodsUser goodsUser = GetComponent<VehicleGoodsUser>();
+        if (fertilize && (goodsUser == null || goodsUser.Use(Time.deltaTime)))   //A unit for a second of spreading
             farmField.ApplyFertilizer();
         if (spray)
             farmField.ApplyBug();

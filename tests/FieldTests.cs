@@ -79,7 +79,7 @@ public class FieldTests
     }
 
     [Fact]
-    public void SprayerAndSpreaderRaiseWaterBugsAndFertilizationUpToTheirMax()
+    public void SprayerRaisesWaterAndBugsUpToTheirMaxAndTheSpreaderSpendsItsFertilizer()
     {
         Play.Level();
         Play.Hitch("Sprayer");
@@ -89,9 +89,13 @@ public class FieldTests
         Assert.Equal("99%", Play.Text("GUI/HUD/FarmFieldStatus/FieldPanel/Water"));
 
         Play.Level();
-        Play.Hitch("Spreader");
-        Play.Do("drive 30 30", "enter Level/World/Field", "wait 3");
-        Assert.InRange(Field.Fertilization, 0.99f, 1f);
+        Vehicle spreader = Play.Hitch("Spreader");
+        Play.Do("drive 30 30", "enter Level/World/Field", "wait 1");
+        Assert.Equal(0f, Field.Fertilization);
+        Play.Do("leave Level/World/Field", "click GUI/Debug/AddEveryItem", "wait 2", "enter Level/World/Shed", "click GUI/HUD/ShedButton");
+        Play.Do("click GUI/HUD/ShedPanel/Fertilizer/Take", "enter Level/World/Field", "wait 3");
+        Assert.Equal(0, spreader.goodsUser.amount);
+        Assert.InRange(Field.Fertilization, 0.49f, 0.52f);
         Assert.Equal(0f, Field.Water);
     }
 

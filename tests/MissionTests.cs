@@ -104,16 +104,17 @@ public class MissionTests
     {
         VR_GameSystem gs = Play.Start();
         Play.Do("click GUI/Menu/Slot", "wait 2", "click GUI/Menu/Play", "wait 1", "enter Mission1Objective1(Clone)");
+        Play.Do("enter Mission1Objective2(Clone)", "click GUI/HUD/Abandon");
         Assert.Equal("1", gs.currentSlot);
 
         gs = Play.Start(newSave: false);
         Assert.Equal(0, gs.stats.Cash);
         Play.Do("click GUI/Menu/Slot");
-        Assert.Equal(1000, gs.stats.Cash);
+        Assert.Equal(2000, gs.stats.Cash);
         Assert.Equal(1, gs.stats.misjaStart);
         Assert.True(gs.missions.GetFarm(0).missions[0].Done);
         Play.Do("wait 2", "click GUI/Menu/Play", "wait 1");
         Assert.Equal("Drive to the old well", Rows()[0].objectiveDescription.text);
-        Assert.Equal("1.000", Play.Text("GUI/HUD/Cash"));
+        Assert.Equal("2.000", Play.Text("GUI/HUD/Cash"));
     }
 }
