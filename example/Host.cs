@@ -43,7 +43,7 @@ public static class Host
         if (!new[] { "show", "click", "tap", "enter", "leave" }.Contains(words[0])) return "unknown command: " + words[0];
         if (target == null && (path != null || words[0] != "show")) return "nothing active at " + path;
         if (words[0] == "show") return Show(target ?? GameObject.Find("GUI"));
-        string done;
+        string done = null;
         switch (words[0])
         {
             case "click":
@@ -64,8 +64,6 @@ public static class Host
                 target.SendMessage(words[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", who.GetComponent<Collider>());
                 done = who.name + (words[0] == "enter" ? " entered " : " left ") + path;
                 break;
-            default:
-                return "unknown command: " + words[0];
         }
         Engine.Frame(FrameTime);
         return done;
