@@ -16,6 +16,13 @@ public class FarmFieldWorker : MonoBehaviour {
     public bool fertilize;
     public bool spray;
 
+    VehicleGoodsUser goodsUser;      //What a tool spreads, if it has one
+
+    void Start()
+    {
+        goodsUser = GetComponent<VehicleGoodsUser>();
+    }
+
     void Update()
     {
         if (farmField == null)
@@ -31,7 +38,6 @@ public class FarmFieldWorker : MonoBehaviour {
             SendMessage("OnHaverst", farmField.Haverst());
         if (water)
             farmField.ApplyWater();
-        VehicleGoodsUser goodsUser = GetComponent<VehicleGoodsUser>();
         if (fertilize && (goodsUser == null || goodsUser.Use(Time.deltaTime)))   //A unit for a second of spreading
             farmField.ApplyFertilizer();
         if (spray)
