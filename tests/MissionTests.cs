@@ -41,6 +41,7 @@ public class MissionTests
         Assert.Equal(new[] { "Primary", "Secondary" }, Rows().Select(r => r.typeText.text));
         Play.Do("enter Mission1Objective2(Clone)");
         Assert.Equal("1.000", Play.Text("GUI/HUD/Cash"));
+        Assert.Equal("nothing active at Mission1Objective2(Clone)", Play.Do("wait 0.02", "enter Mission1Objective2(Clone)"));
         Assert.Equal(0, gs.stats.misjaStart);
         Assert.False(gs.missions.GetFarm(0).missions[0].Done);
         Play.Do("enter Mission1Objective1(Clone)", "enter Mission1Objective1(Clone)");
@@ -82,6 +83,8 @@ public class MissionTests
         objectives[0].StopObjective();
         objectives[1].StopObjective();
         Assert.Equal(1, failed);
+        Play.Do("wait 0.02");
+        Assert.False(Play.Shown("Mission1Objective2(Clone)"));
         objectives[1].Fulfilled = true;
         objectives[1].StartObjective();
         objectives[1].StopObjective();

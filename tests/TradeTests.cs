@@ -80,6 +80,7 @@ public class TradeTests
         Assert.Null(carrier.slots[2].obj);
         Assert.Equal(2, carrier.UsedSlots);
         Assert.Null(carrier.Unload(ItemType.DOT_FLOUR));
+        Assert.False(carrier.Use(2));
     }
 
     [Fact]
@@ -108,12 +109,16 @@ public class TradeTests
     }
 
     [Fact]
-    public void ShedSlotKeepsToItsMax()
+    public void ShedSlotKeepsToItsMaxAndAFullSlotLeavesTheCargo()
     {
-        Play.Level();
+        Vehicle box = Earn("BoxTrailer");
         ShedSlot slot = VR_GameSystem.Inst.GC.shed.GetItemSlot(ItemType.DOT_MILK);
         for (int i = 0; i < 12; i++) slot.Add(slot.objectPrefab);
         Assert.Equal(10, slot.Amount);
+        Load(box, ItemType.DOT_MILK);
+        Play.Do("enter Level/World/Shed", "click GUI/HUD/ShedButton", "click GUI/HUD/ShedPanel/Store", "wait 0.02");
+        Assert.Equal(10, slot.Amount);
+        Assert.True(Play.Shown("/Milk(Clone)"));
     }
 
     [Fact]

@@ -75,6 +75,12 @@ public class VehicleTests
         Assert.Equal(new Vector2(200, 200), map.minimapPanel.sizeDelta);
         Play.Do("click GUI/HUD/Minimap/ZoomReset");
         Assert.Equal(new Vector2(400, 400), map.minimapPanel.sizeDelta);
+        MinimapDynamicIcon tractor = gs.Player.GetComponent<MinimapDynamicIcon>();
+        tractor.enabled = false;
+        Play.Do("wait 0.02");
+        tractor.enabled = true;
+        Play.Do("drive 20 20", "click GUI/HUD/Minimap/Close", "click GUI/HUD/MapButton");
+        Assert.Equal(new Vector2(-2 * 20 + 200, -2 * 20 + 200), map.minimapPanel.anchoredPosition);
     }
 
     [Fact]

@@ -106,6 +106,8 @@ public class ObjectCarrier : MonoBehaviour {
 
 			time+=Time.deltaTime;
 			yield return new WaitForEndOfFrame();
+			slot = slots.FirstOrDefault(s => s.obj != null && s.obj.gameObject == transformObj);	//the slot may have been compacted or unloaded meanwhile
+			if (slot == null) yield break;
 		}
 		
 		transformObj.transform.localPosition = slot.positionOffset;
@@ -203,6 +205,7 @@ public class ObjectCarrier : MonoBehaviour {
 
 	private ObjectForPickup Unload (int slotID) {
 		ObjectSlot thisSlot = slots[slotID];
+        if (thisSlot.obj == null) return null;
         thisSlot.obj.SetUnloaded();
         thisSlot.obj.transform.parent = thisSlot.lastParent;
 

@@ -59,7 +59,7 @@ public class ShedStorage : MonoBehaviour {
     
 		foreach (ShedSlot slot in slots) {
 
-            if (slot.IsType(dobj.type)) {
+            if (slot.IsType(dobj.type) && slot.Amount < slot.max) {
                 slot.Add(dobj);
                 Destroy(dobj.gameObject);
                 if (OnObjectStore != null)

@@ -23,10 +23,10 @@ public class MinimapDynamicIcon : MonoBehaviour
 					enabled = false;
 					return;
 				}
-
-				if (setAsMainIcon)
-					minimap.MainIcon = transform;
 			}
+
+			if (setAsMainIcon)
+				minimap.MainIcon = transform;
 
 			icon = (RectTransform)Instantiate(iconPrefab);
 			icon.name = gameObject.name+" MinimapIcon";

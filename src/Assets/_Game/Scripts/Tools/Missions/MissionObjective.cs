@@ -86,9 +86,10 @@ public class MissionObjective
 					OnObjectiveAvailable.SafeInvoke(this);
 					CreateObjectiveProxy();
 				}
-				else if (!fulfilled) //it either needs to be fulfilled or failed
+				else
 				{
-					OnObjectiveFailed.SafeInvoke(this);
+					if (!fulfilled) //it either needs to be fulfilled or failed
+						OnObjectiveFailed.SafeInvoke(this);
 					RemoveObjectiveProxy();
 				}
 			}
@@ -153,7 +154,7 @@ public class MissionObjective
 	{
 		if (currentObjectiveProxy != null)
 		{
-			UnityEngine.Object.Destroy(currentObjectiveProxy);
+			UnityEngine.Object.Destroy(currentObjectiveProxy.gameObject);
 		}
 	}
 }
