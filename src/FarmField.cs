@@ -239,8 +239,8 @@ public class FarmField : MonoBehaviour {
         {
             Vector3 vehiclePos = player.transform.position;
 
-            gameTerrain.EditDetail(gameTerrain.detailIDWeed, 0, vehiclePos.x - width, vehiclePos.z - width, vehiclePos.x + height, vehiclePos.z + height);
-            gameTerrain.EditDetail(gameTerrain.detailIDGrain, 0, vehiclePos.x - width, vehiclePos.z - width, vehiclePos.x + height, vehiclePos.z + height);
+            gameTerrain.EditDetail(gameTerrain.detailIDWeed, 0, vehiclePos.x - width, vehiclePos.z - height, vehiclePos.x + width, vehiclePos.z + height);
+            gameTerrain.EditDetail(gameTerrain.detailIDGrain, 0, vehiclePos.x - width, vehiclePos.z - height, vehiclePos.x + width, vehiclePos.z + height);
 
             StartCoroutine(UpdateCrops());
         }

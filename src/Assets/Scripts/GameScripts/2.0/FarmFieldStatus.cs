@@ -34,6 +34,8 @@ public class FarmFieldStatus : MonoBehaviour {
 		}
 		gs.Events.OnPlayerEnterFarm.AddListener(EnableUI);
 		gs.Events.OnPlayerLeaveFarm.AddListener(DisableUI);
+		if (farmField != null)
+			EnableUI(farmField);
 	}
 
 	private void OnDisable() {
@@ -41,6 +43,8 @@ public class FarmFieldStatus : MonoBehaviour {
 			gs.Events.OnPlayerEnterFarm.RemoveListener(EnableUI);
 			gs.Events.OnPlayerLeaveFarm.RemoveListener(DisableUI);
 		}
+		FarmFieldAreaUI.SetActive(false);
+		CancelInvoke();
 	}
 
 	private void EnableUI(FarmField field) {

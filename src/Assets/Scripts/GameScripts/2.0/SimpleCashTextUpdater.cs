@@ -31,7 +31,7 @@ public class SimpleCashTextUpdater: MonoBehaviour {
 		// 3) we dont have to take care of situations where we use less than 1000 cash becease it just goes directly to this
 		if (value > 999) {
 			tousandsINT = Mathf.RoundToInt(value / 1000);//for ex. 3010 / 1000 = 3
-			tousands = tousandsINT + ".";//adding "." if its over 1 000
+			tousands = tousandsINT.ToString("#,0", new System.Globalization.NumberFormatInfo { NumberGroupSeparator = "." }) + ".";//adding "." if its over 1 000
 
 			restINT = value - (tousandsINT * 1000);//we get 3 000, 3010 minus this = 10
 

@@ -40,6 +40,12 @@ public class VehicleGarageHiderUI: MonoBehaviour {
 	}
 
 	private void OnDestroy() {
+		if (_vehicle != null) {
+			_vehicle.OnVehicleDespawn.RemoveListener(OnVehicleDespawn);
+		}
+		if (_spawnArea != null) {
+			_spawnArea.OnVehicleLeaveGarageArea.RemoveListener(OnVehicleLeaveGarageArea);
+		}
 	}
 
 	public void SafeDestroy() {

@@ -31,6 +31,7 @@ public class WindowAnimator: MonoBehaviour {
 		if(animationTime <= 0f) {
 			Debug.LogError("[WindowAnimator] : animation time has to be bigger than 0! Disabling.");
 			this.enabled = false;
+			return;
 		}
 
 		Initiate();
