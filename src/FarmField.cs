@@ -55,6 +55,7 @@ public class FarmField : MonoBehaviour {
 
     private BoxCollider[] colliders;
     private Vehicle player;
+    private Vehicle enteredVehicle;     //The vehicle whose entering set the player; only its leaving clears it
     [SerializeField]
     private FarmFieldSettings farmSettings = new FarmFieldSettings();
     private float weeds;
@@ -306,7 +307,7 @@ public class FarmField : MonoBehaviour {
         if (col.attachedRigidbody != null)
         {
             Vehicle rigidbodyVehicle = col.attachedRigidbody.GetComponent<Vehicle>();
-            if (rigidbodyVehicle != null && (rigidbodyVehicle.type == Vehicle.VehicleType.VT_TRACTOR || rigidbodyVehicle.type == Vehicle.VehicleType.VT_COMBINE_HAVERSTER))
+            if (rigidbodyVehicle != null && rigidbodyVehicle == enteredVehicle && (rigidbodyVehicle.type == Vehicle.VehicleType.VT_TRACTOR || rigidbodyVehicle.type == Vehicle.VehicleType.VT_COMBINE_HAVERSTER))
             {
                 PlayerVehicleExit(rigidbodyVehicle);
 
@@ -328,6 +329,7 @@ public class FarmField : MonoBehaviour {
         if (player == null)
         {
             player = v;
+            enteredVehicle = v;
             if(v.attachmentSlot != null && v.attachmentSlot.Attached != null)
             {
                 player = v.attachmentSlot.Attached.vehicle;
