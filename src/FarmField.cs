@@ -139,7 +139,7 @@ public class FarmField : MonoBehaviour {
                 crops += gameTerrain.GetDetail(gameTerrain.detailIDGrain, farmSettings.cropsSkip, pos.x - detailPlane.x * 0.48f, pos.z - detailPlane.z * 0.48f, pos.x + detailPlane.x * 0.48f, pos.z + detailPlane.z * 0.48f);
             }
             if (i > 0)
-                crops = crops / (float)i;
+                crops = crops / i;
 
             checkingCrops = false;
         }
@@ -161,7 +161,7 @@ public class FarmField : MonoBehaviour {
                 plowQuality += clrs[i].g;
             }
             
-            plowQuality = plowQuality / (float)clrs.Length;
+            plowQuality = plowQuality / clrs.Length;
             OnFarmFieldPlow.SafeInvoke(this);
 
             checkingPlowQuality = false;
@@ -187,8 +187,8 @@ public class FarmField : MonoBehaviour {
             float plowSize = 1.5f;
 
             Vector3 playerPos = (player.transform.position - farmFieldTerrain.GetComponent<Transform>().position);
-            float splatmapScaleWidth = (float)farmFieldTerrain.SplatmapWidth / (float)farmFieldTerrain.TerrainWidth;
-            float splatmapScaleHeight = (float)farmFieldTerrain.SplatmapHeight / (float)farmFieldTerrain.TerrainHeight;
+            float splatmapScaleWidth = farmFieldTerrain.SplatmapWidth / farmFieldTerrain.TerrainWidth;
+            float splatmapScaleHeight = farmFieldTerrain.SplatmapHeight / farmFieldTerrain.TerrainHeight;
 
             int xMin = (int)((playerPos.x - plowSize) * splatmapScaleWidth);
             int xMax = (int)((playerPos.x + plowSize) * splatmapScaleWidth);

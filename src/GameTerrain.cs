@@ -31,7 +31,7 @@ public class GameTerrain : MonoBehaviour {
             }
         }
 
-        return (float)found / (float)checkedCells;
+        return (float)found / checkedCells;
     }
 
     public float GetDetail(int detailID, int skip, Rect rect)

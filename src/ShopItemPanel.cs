@@ -81,7 +81,7 @@ public class ShopItemPanel : MonoBehaviour
     public void Purchase()
     {
         ObjectCarrier oc = owner.vehicle.objectCarrier;
-        DynamicObject obj = Instantiate(objectPrefab) as DynamicObject;
+        DynamicObject obj = Instantiate(objectPrefab);
         oc.QuickLoad(obj.ofp);
         owner.gs.Events.OnObjectPurchase.SafeInvoke(obj);
         owner.gs.stats.Cash -= purchaseCostPerUnit;

@@ -60,7 +60,7 @@ public class MillPanel : MonoBehaviour {
 			DynamicObject objectPrefab = gs.GC.shed.GetItemPrefab (DynamicObject.DynamicObjectType.DOT_FLOUR);
 			
 			for (int i = 0; i < seeds; i++) {
-				DynamicObject spawnedObject = Instantiate (objectPrefab) as DynamicObject;
+				DynamicObject spawnedObject = Instantiate (objectPrefab);
 				goalCarrier.QuickLoad (spawnedObject.ofp);
 			}
 				

@@ -90,7 +90,7 @@ public class ShedSlot {
                 return false;
             
             Debug.Log ("czy mozna ladowac = " + GameOperator.CanPlayerLoadItem (objectPrefab));
-                DynamicObject spawnedObject = UnityEngine.Object.Instantiate (objectPrefab) as DynamicObject;
+                DynamicObject spawnedObject = UnityEngine.Object.Instantiate (objectPrefab);
                 goalCarrier.QuickLoad (spawnedObject.ofp);
 
             return true;
@@ -112,7 +112,7 @@ public class ShedSlot {
 
                Debug.Log ("czy mozna ladowac = " + GameOperator.CanPlayerLoadItem (objectPrefab));
 
-                DynamicObject spawnedObject = UnityEngine.Object.Instantiate (objectPrefab) as DynamicObject;
+                DynamicObject spawnedObject = UnityEngine.Object.Instantiate (objectPrefab);
 
                 goalCarrier.QuickLoad (spawnedObject.ofp);
                 Amount = amount - 1;

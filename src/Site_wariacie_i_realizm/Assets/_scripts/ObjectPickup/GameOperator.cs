@@ -48,11 +48,11 @@ public class GameOperator : MonoBehaviour {
 	}
 
 	public static DynamicObject SpawnItemOnWorld (DynamicObject prefab) {
-		return UnityEngine.Object.Instantiate (prefab) as DynamicObject;
+		return UnityEngine.Object.Instantiate (prefab);
 	}
 
 	public static DynamicObject SpawnItemOnWorld (DynamicObject prefab, Transform target) {
-		return UnityEngine.Object.Instantiate (prefab, target.position, target.rotation) as DynamicObject;
+		return UnityEngine.Object.Instantiate (prefab, target.position, target.rotation);
 	}
 
 	public static DynamicObject SpawnItemOnPlayer (DynamicObject prefab) {

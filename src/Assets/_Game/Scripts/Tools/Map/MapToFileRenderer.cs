@@ -61,10 +61,10 @@ public class MapToFileRenderer : MonoBehaviour
 	{
 		float dx = xMax - xMin;
 		float dz = zMax - zMin;
-		int xChunks = (int)Mathf.Ceil(dx / (float)chunkWidth);
-		int zChunks = (int)Mathf.Ceil(dz / (float)chunkHeight);
-		int xStart = (int)((float)chunkWidth * (xMin / (float)chunkWidth) + chunkWidth / 2);
-		int zStart = (int)((float)chunkHeight * (zMin / (float)chunkHeight) + (float)zChunks * (float)chunkHeight - chunkHeight / 2);
+		int xChunks = (int)Mathf.Ceil(dx / chunkWidth);
+		int zChunks = (int)Mathf.Ceil(dz / chunkHeight);
+		int xStart = (int)(chunkWidth * (xMin / chunkWidth) + chunkWidth / 2);
+		int zStart = (int)(chunkHeight * (zMin / chunkHeight) + (float)zChunks * chunkHeight - chunkHeight / 2);
 
 		chunksToRender = xChunks * zChunks;
 		currentChunk = 0;
@@ -103,7 +103,7 @@ public class MapToFileRenderer : MonoBehaviour
 
 				if (displayRenderStatus == true)
 				{
-					Debug.Log("Map To File Rendering is " + (100 * ((float)currentChunk / (float)chunksToRender)) + "% done.");
+					Debug.Log("Map To File Rendering is " + (100 * ((float)currentChunk / chunksToRender)) + "% done.");
 				}
 			}
 		}

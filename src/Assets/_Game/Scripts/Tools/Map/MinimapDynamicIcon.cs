@@ -28,7 +28,7 @@ public class MinimapDynamicIcon : MonoBehaviour
 			if (setAsMainIcon)
 				minimap.MainIcon = transform;
 
-			icon = (RectTransform)Instantiate(iconPrefab);
+			icon = Instantiate(iconPrefab);
 			icon.name = gameObject.name+" MinimapIcon";
 			icon.SetParent(minimap.minimapPanel, false); //false prevents the icon from inheriting the local scale, rotation and position from minimap
 

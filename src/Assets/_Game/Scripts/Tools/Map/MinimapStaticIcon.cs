@@ -25,7 +25,7 @@ public class MinimapStaticIcon : MonoBehaviour
 			
 			}
 
-			icon = (RectTransform)Instantiate(iconPrefab);
+			icon = Instantiate(iconPrefab);
 			icon.name = gameObject.name + " MinimapIcon";
 			icon.SetParent(minimap.minimapPanel, false); //false prevents the icon from inheriting the local scale, rotation and position from minimap
 

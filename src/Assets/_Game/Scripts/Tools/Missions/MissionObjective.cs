@@ -144,7 +144,7 @@ public class MissionObjective
 		if (currentObjectiveProxy != null) //we dont want to have duplicates of the proxy or memory leaks
 			RemoveObjectiveProxy();
 
-		currentObjectiveProxy = (MissionObjectiveProxy)UnityEngine.Object.Instantiate(objectiveProxyPrefab);
+		currentObjectiveProxy = UnityEngine.Object.Instantiate(objectiveProxyPrefab);
 		currentObjectiveProxy.transform.parent = VR_GameSystem.Inst.levelLoader.CurrentLevel.transform;
 		currentObjectiveProxy.objective = this;
 		currentObjectiveProxy.EnableProxy(true);
