@@ -260,8 +260,7 @@ public class FarmField : MonoBehaviour {
             rect.yMin = vehiclePos.z - 3.0f;
             rect.yMax = vehiclePos.z + 3.0f;
 
-            float wheatValue = 0.0f;
-            wheatValue = gameTerrain.GetDetail(gameTerrain.detailIDGrain, 0, rect);
+            float wheatValue = gameTerrain.GetDetail(gameTerrain.detailIDGrain, 0, rect);
 
             gameTerrain.EditDetail(gameTerrain.detailIDWeed, 0, rect);
             gameTerrain.EditDetail(gameTerrain.detailIDGrain, 0, rect);

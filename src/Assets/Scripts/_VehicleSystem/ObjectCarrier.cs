@@ -249,13 +249,11 @@ public class ObjectCarrier : MonoBehaviour {
 	/// Unload the last added object
 	/// </summary>
 	public ObjectForPickup Unload() {
-        ObjectForPickup ret = null;
-
         if (currentSlot > 0) {
             return Unload(currentSlot - 1);
         }
 
-        return ret;
+        return null;
 	}
 	
 }

@@ -27,9 +27,7 @@ public class CattleSpotPlantUI : MonoBehaviour {
     private void CheckDistanceToPlayer() {
         Vector3 a = VR_GameSystem.Inst.Player.transform.position;
         Vector3 b = this.transform.position;
-        float dist;
-        Vector2 tempVector2 = new Vector2(b.x - a.x, b.z - a.z);
-        dist = tempVector2.magnitude;
+        float dist = new Vector2(b.x - a.x, b.z - a.z).magnitude;
 
         if (dist >= enableDistance) {
             button.interactable = false;

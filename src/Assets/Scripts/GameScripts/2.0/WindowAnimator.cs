@@ -55,11 +55,11 @@ public class WindowAnimator: MonoBehaviour {
 			animate = false;
 			return;
 		}
-		float pp = 1f - (animationTime - currentTime) / animationTime;
-        cg.alpha = Mathf.Lerp(startAlpha, endAlpha, pp);
+		float percent = 1f - (animationTime - currentTime) / animationTime;
+        cg.alpha = Mathf.Lerp(startAlpha, endAlpha, percent);
 		Vector3 newScale = transform.localScale;
-		newScale.x = Mathf.Lerp(startScale, endScale, pp);
-		newScale.y = Mathf.Lerp(startScale, endScale, pp);
+		newScale.x = Mathf.Lerp(startScale, endScale, percent);
+		newScale.y = Mathf.Lerp(startScale, endScale, percent);
 		transform.localScale = newScale;
 	}
 

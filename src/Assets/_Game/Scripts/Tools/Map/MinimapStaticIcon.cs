@@ -37,7 +37,7 @@ public class MinimapStaticIcon : MonoBehaviour
 
 	void OnRatioUpdate()
 	{
-		icon.anchoredPosition = new Vector2(minimap.MapXRatio * transform.position.x, minimap.MapYRatio * transform.position.z); ;
+		icon.anchoredPosition = new Vector2(minimap.MapXRatio * transform.position.x, minimap.MapYRatio * transform.position.z);
 	}
 
 	void OnDisable()
