@@ -36,7 +36,7 @@ public class PetrolStationPanel : MonoBehaviour {
 
 		if (gs.stats.Cash >= fullCost && fuelToMax > 0) {
 
-			gs.stats.Fuel = 99;
+			gs.stats.Fuel = gs.stats.MaxFuel;
 			gs.stats.Cash -= fullCost;
 			gs.Audio.Play(refuelSound);
 
